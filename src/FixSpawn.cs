@@ -15,6 +15,8 @@ public partial class FixSpawn : MonoBehaviour
     RCC_Camera carcamera;
 
     private bool FixedCar;
+    private Vector3 Pos;
+    private Quaternion Rot;
     private Scene ActiveScene;
     void Awake()
     {
@@ -48,6 +50,7 @@ public partial class FixSpawn : MonoBehaviour
                 FixedCar = true;
             }
         }
+        StartCoroutine(FixCamera());
     }
 
 

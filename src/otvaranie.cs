@@ -9,6 +9,7 @@ public partial class otvaranie : MonoBehaviour
     #region Variables
     private JointLimits Limits;
     private JointLimits ZeroLimits;
+    private Vector3 Axis;
 
     /// <summary>
     /// integer that represents the number of collisions required for the door to fall off.
