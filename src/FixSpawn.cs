@@ -68,7 +68,11 @@ public partial class FixSpawn : MonoBehaviour
                 Player = Cars[i];
             }
         }
-        // With no match, Player keeps its previous value.
+        // With no match, Player keeps its previous value; on the first spawn that is the first car.
+        if (Player == null)
+        {
+            Player = Cars[0];
+        }
         Instantiate(Player, Pos, Rot);
     }
 

@@ -74,9 +74,9 @@ public class JobTests
         Assert.Equal("Truck", PlayerPrefs.GetString("SpawnAuto"));
     }
 
-    static FixSpawn Level()
+    static FixSpawn Level(string saved = "Truck")
     {
-        PlayerPrefs.SetString("SpawnAuto", "Truck");
+        PlayerPrefs.SetString("SpawnAuto", saved);
         SceneManager.LoadScene("Level1");
         var holder = Make("prefabs", active: false);
         var spawn = Make("spawner").AddComponent<FixSpawn>();
@@ -96,6 +96,8 @@ public class JobTests
         var car = GameObject.FindGameObjectWithTag("Player");
         Assert.Equal("Truck_Level1(Clone)", car.name);
         Assert.Equal(7, car.transform.position.z);
+        Level("Van");
+        Assert.Equal("Jeep_Level1(Clone)", GameObject.FindGameObjectWithTag("Player").name);
     }
 
     [Fact]
