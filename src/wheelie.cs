@@ -24,6 +24,8 @@ public class wheelie : MonoBehaviour
     void Start()
     {
         rcc = gameObject.GetComponent<RCC_CarControllerV3>();
+        // Saved so every wheelie starts again with the full first push.
+        prevforce = force;
     }
 
     void Update()
@@ -100,6 +102,8 @@ public class wheelie : MonoBehaviour
         {
             handbrakeTime = 0;
             WheeliePanel();
+            // A new wheelie replaces a running one.
+            StopAllCoroutines();
             StartCoroutine(Wheelie());
         }
         else
@@ -113,8 +117,9 @@ public class wheelie : MonoBehaviour
     /// </summary>
     private IEnumerator Wheelie()
     {
-        // Saved so the next wheelie starts again with the full first push.
-        prevforce = force;
+        // A wheelie cut short leaves the second force and a used timer, so both start afresh.
+        force = prevforce;
+        wheelieTime = 0;
         // Checks every 0.1 seconds for about 4 seconds and pushes up at both front wheels only
         // while the gas is held.
         while (wheelieTime <= 4)
