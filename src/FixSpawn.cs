@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine;
 
-public partial class FixSpawn : MonoBehaviour
+public class FixSpawn : MonoBehaviour
 {
     private GameObject Player;
     public GameObject SpawnPoint;

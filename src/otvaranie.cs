@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Class used for opening, smoking and finally detaching a car part after a number of hits.
 /// </summary>
-public partial class otvaranie : MonoBehaviour
+public class otvaranie : MonoBehaviour
 {
     #region Variables
     private JointLimits Limits;
