@@ -34,7 +34,7 @@ public class MaterialAlpha : MonoBehaviour
         }
         else if (Player.GetComponent<Rigidbody>().velocity.magnitude > 10){
             // Dirt grows per frame with speed: at 20 m/s it adds 1 - 20000/20020, about 0.001.
-            color.a += ((float) 1 - 20000 / (20000 + Player.GetComponent<Rigidbody>().velocity.magnitude));
+            color.a += 1 - 20000 / (20000 + Player.GetComponent<Rigidbody>().velocity.magnitude);
             if (color.a >= 1)
             {
                 color.a = 1;

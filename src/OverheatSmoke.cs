@@ -20,7 +20,7 @@ public class OverheatSmoke : MonoBehaviour
 
     void LateUpdate()
     {
-        heat = (float)rcc.engineHeat;
+        heat = rcc.engineHeat;
         // Hysteresis: smoke starts above 110 and stops only below 90, so heat near one limit does
         // not flicker it.
         if (heat > 110)

@@ -11,10 +11,9 @@ public class VyberAuto : MonoBehaviour {
     }
    public void ChooseCar()
 {
-	string result = CarArray[IndexAut].name;
 	// Stores the prefab's name under "SpawnAuto", so the saved value depends on the prefab asset
 	// name.
-	PlayerPrefs.SetString("SpawnAuto", result);
+	PlayerPrefs.SetString("SpawnAuto", CarArray[IndexAut].name);
 }
     public void Dolava(){
 IndexAut--;
