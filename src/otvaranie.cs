@@ -26,7 +26,7 @@ public class otvaranie : MonoBehaviour
     /// </summary>
     private int Hits;
     /// <summary>
-    /// Bool than checks whether the hingejoint has been deactivated.
+    /// Bool that checks whether the hingejoint has been deactivated.
     /// </summary>
     private bool StartHingeJointDeactivated;
 

@@ -13,7 +13,7 @@ public MeshRenderer Green;
 public MeshRenderer Green1;
 
 void Start () {
-enableamin(false);
+enableanim(false);
 }
 
 /// <summary>
@@ -23,7 +23,7 @@ void OnTriggerStay(Collider coll) {
 	
 if (coll.name == "WashMe") {
 
-	enableamin(true);
+	enableanim(true);
 
 }
 }
@@ -31,11 +31,11 @@ void OnTriggerExit(Collider coll) {
 	
 if (coll.name == "WashMe") {
 
-		enableamin(false);
+		enableanim(false);
 	}
 }
 
-private void enableamin(bool status)
+private void enableanim(bool status)
 {
 
 	anim.enabled = status;
